@@ -72,7 +72,7 @@ namespace NorveFen
             List<string> cardNames = new List<string>();
             List<MethodInfo> methods = typeof(Plugin).GetMethods().ToList().FindAll(delegate (MethodInfo method)
             {
-                return method.Name.Contains("Add") && !method.Name.Contains("Ability") && !method.Name.Contains("StatIcon") && !method.Name.Contains("appearences");
+                return method.Name.Contains("Add") && !method.Name.Contains("Ability") && !method.Name.Contains("StatIcon") && !method.Name.Contains("appearences") && !method.Name.Contains("StarterDecks");
             });
             foreach (MethodInfo method in methods)
             {
@@ -245,13 +245,13 @@ namespace NorveFen
         }
         public void AddSatanCircleSpawnerAbility()
         {
-            AbilityInfo converting = AbilityManager.New(PluginGuid, "Demon Spawner", "[creature] will spawn undead Creatures once it completes a Conduit.", typeof(SatanCircle), Tools.LoadTexture("SatanicSpawnerSigil"));
+            AbilityInfo converting = AbilityManager.New(PluginGuid, "Demon Spawner", "[creature] will spawn undead Creatures once it completes a Conduit.", typeof(SatanCircleSpawner), Tools.LoadTexture("SatanicSpawnerSigil"));
             converting.powerLevel = 2;
             converting.metaCategories = [AbilityMetaCategory.Part1Rulebook, AbilityMetaCategory.Part1Modular];
             converting.canStack = false;
             converting.opponentUsable = true;
             converting.conduit = true;
-            SatanCircle.ability = converting.ability;
+            SatanCircleSpawner.ability = converting.ability;
         }
         public void AddGemNecroAbility()
         {
@@ -972,6 +972,7 @@ namespace NorveFen
 		}
 
 
+        [HarmonyPatch]
         public class Patches
         {
             public static GameObject Parent;

@@ -1,4 +1,3 @@
-using APIPlugin;
 using DiskCardGame;
 using System.Collections;
 using System.Collections.Generic;

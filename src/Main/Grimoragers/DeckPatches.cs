@@ -42,14 +42,14 @@ public class SkelMoxDeckReviewSequencer :DeckReviewSequencer
     {
         Plugin.log.LogMessage("Hey i choosed side deck, work bitch");
         List<CardInfo> list = new List<CardInfo>();
-        List<GemType>? payload = ModdedSaveManager.RunState.GetValueAsObject<List<GemType>>("Pelvenix_2006.Inscryption.NorveFen", "GrimoraSideDeck");
+        List<GemType>? payload = ModdedSaveManager.RunState.GetValueAsObject<List<GemType>>(Plugin.PluginGuid, "GrimoraSideDeck");
         for (int i = 0; i < 10; i++)
         {
             list.Add(CardLoader.GetCardByName("Grimmificcus_Skeleton" + payload[i].ToString().Replace("GemType.","")));
         }
         ArrayDeck(list, delegate(SelectableCard card)
         {
-            List<GemType> valueAsObject = ModdedSaveManager.RunState.GetValueAsObject<List<GemType>>("Pelvenix_2006.Inscryption.NorveFen", "GrimoraSideDeck");
+            List<GemType> valueAsObject = ModdedSaveManager.RunState.GetValueAsObject<List<GemType>>(Plugin.PluginGuid, "GrimoraSideDeck");
             int index = cardArray.displayedCards.IndexOf(card);
             GemType gemType = valueAsObject[index];
             GemType gemType2 = gemType;
@@ -76,7 +76,7 @@ public class SkelMoxDeckReviewSequencer :DeckReviewSequencer
                 default:
                     throw new ArgumentOutOfRangeException();
             }
-            ModdedSaveManager.RunState.SetValueAsObject("Pelvenix_2006.Inscryption.NorveFen", "GrimoraSideDeck", valueAsObject);
+            ModdedSaveManager.RunState.SetValueAsObject(Plugin.PluginGuid, "GrimoraSideDeck", valueAsObject);
 
         }, false);
     }
@@ -96,7 +96,7 @@ public class DeckPatches
     {
         List<CardInfo> list = new List<CardInfo>();
         List<GemType>? payload =
-            ModdedSaveManager.RunState.GetValueAsObject<List<GemType>>("Pelvenix_2006.Inscryption.NorveFen",
+            ModdedSaveManager.RunState.GetValueAsObject<List<GemType>>(Plugin.PluginGuid,
                 "GrimoraSideDeck");
         for (int i = 0; i < 10; i++)
         {

@@ -16,7 +16,7 @@ public class EmptySpaceBehaviour : VariableStatBehaviour
             ? BoardManager.Instance.PlayerSlotsCopy
             : BoardManager.Instance.OpponentSlotsCopy);
         int num = 0;
-        foreach (CardSlot cardSlot in BoardManager.Instance.OpponentSlotsCopy)
+        foreach (CardSlot cardSlot in list)
         {
             if (cardSlot.Card == null)
             {

@@ -52,7 +52,7 @@ namespace NorveFen
             }
             if (recentlySelected != null)
             {
-                if (recentlySelected.Card != null && recentlySelected.Card.Info.Abilities.Contains(Ability.MoxEmerald))
+                if (recentlySelected.Card != null && recentlySelected.Card.Info.Abilities.Contains(Ability.MoxSapphire))
                 {
                     System.Random RNG = new System.Random();
                     int randomNum = RNG.Next(AbiltyList.Count);
@@ -73,7 +73,7 @@ namespace NorveFen
                     yield return recentlySelected.Card.Die(false, null, true);
                     UnityEngine.Object.Destroy(instTarget); 
                 }
-                if (recentlySelected.Card != null && recentlySelected.Card.Info.Abilities.Contains(Ability.MoxSapphire))
+                if (recentlySelected.Card != null && recentlySelected.Card.Info.Abilities.Contains(Ability.MoxEmerald))
                 {
                     var info = new CardModificationInfo(0, 1);
                     base.Card.Anim.PlayTransformAnimation();

@@ -38,20 +38,25 @@ namespace NorveFen
 
     public class SatanCircleSpawner : SatanCircle
     {
+        public new static Ability ability;
         public override Ability Ability
         {
             get
             {
-                return SatanCircle.ability;
+                return SatanCircleSpawner.ability;
             }
+        }
+        public override bool RespondsToTurnEnd(bool playerTurnEnd)
+        {
+            return base.Card.OpponentCard != playerTurnEnd;
         }
         public override IEnumerator OnTurnEnd(bool playerTurnEnd)
         {
             List<CardInfo> cardlist = new List<CardInfo>()
             {
-                CardLoader.GetCardByName("GrimmificcusSkeletonGreen"),
-                CardLoader.GetCardByName("GrimmificcusSkeletonOrange"),
-                CardLoader.GetCardByName("GrimmificcusSkeletonBlue"),
+                CardLoader.GetCardByName("Grimmificcus_SkeletonGreen"),
+                CardLoader.GetCardByName("Grimmificcus_SkeletonOrange"),
+                CardLoader.GetCardByName("Grimmificcus_SkeletonBlue"),
                 CardLoader.GetCardByName("Skeleton"),
                 CardLoader.GetCardByName("Zombie")
             };
@@ -71,7 +76,7 @@ namespace NorveFen
                     if (successfulTriggerShown == false)
                         yield return base.PreSuccessfulTriggerSequence();
                     successfulTriggerShown = true;
-                    yield return Singleton<BoardManager>.Instance.CreateCardInSlot(randomcard, randomslot, 0.15f, true);
+                    yield return Singleton<BoardManager>.Instance.CreateCardInSlot(randomcard, slot, 0.15f, true);
                     yield return LearnAbility(0.5f);
                 }
 

@@ -26,7 +26,7 @@ namespace NorveFen
         public override IEnumerator OnResolveOnBoard()
         {
             List<CardSlot> list = base.Card.OpponentCard ? Singleton<BoardManager>.Instance.OpponentSlotsCopy : Singleton<BoardManager>.Instance.PlayerSlotsCopy;
-            List<CardSlot> validSlots = list.FindAll((CardSlot x) => x.Card != null && x.Card.Info.HasAbility(Ability.IceCube));
+            List<CardSlot> validSlots = list.FindAll((CardSlot x) => x.Card != null && x.Card.Info.HasAbility(Ability.GemDependant));
             if (validSlots.Count > 0)
             {
                 yield return new WaitForSeconds(0.25f);

@@ -1,0 +1,60 @@
+using System.Collections;
+using DiskCardGame;
+using GrimoraMod;
+using NorveFen;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace NorveFen.Tests
+{
+    // The host's part: BepInEx loads GrimoraMod, then NorveFen, once per test run; a battle is the game's scene.
+    public static class Host
+    {
+        private static bool loaded;
+
+        public static void Load()
+        {
+            if (!loaded)
+            {
+                loaded = true;
+                GameObject manager = new GameObject("BepInEx_Manager");
+                manager.AddComponent<GrimoraPlugin>();
+                manager.AddComponent<Plugin>();
+            }
+        }
+
+        public static void Run(IEnumerator routine)
+        {
+            HostLoop.Run(routine);
+        }
+
+        public static BoardManager NewBattle()
+        {
+            Load();
+            foreach (string name in new[] { "Battle", "Board" })
+            {
+                while (GameObject.Find(name) != null)
+                {
+                    Object.Destroy(GameObject.Find(name));
+                }
+            }
+            GameObject battle = new GameObject("Battle");
+            battle.AddComponent<ResourcesManager>();
+            battle.AddComponent<ViewManager>();
+            battle.AddComponent<InteractionCursor>();
+            battle.AddComponent<TurnManager>();
+            battle.AddComponent<TextDisplayer>();
+            battle.AddComponent<PlayerHand3D>();
+            battle.AddComponent<GrimoraCardDrawPiles>();
+            return new GameObject("Board").AddComponent<BoardManager>();
+        }
+
+        public static PlayableCard Play(string cardName, CardSlot slot)
+        {
+            Run(BoardManager.Instance.CreateCardInSlot(CardLoader.GetCardByName(cardName), slot));
+            return slot.Card;
+        }
+    }
+}
