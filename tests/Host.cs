@@ -51,9 +51,32 @@ namespace NorveFen.Tests
             return new GameObject("Board").AddComponent<BoardManager>();
         }
 
+        public static CardSlot Player(int index)
+        {
+            return BoardManager.Instance.PlayerSlotsCopy[index];
+        }
+
+        public static CardSlot Opponent(int index)
+        {
+            return BoardManager.Instance.OpponentSlotsCopy[index];
+        }
+
+        // A pool card that carries a sigil as a mod, as a totem would give it.
+        public static CardInfo WithSigil(string cardName, Ability sigil)
+        {
+            CardInfo info = CardLoader.GetCardByName(cardName);
+            info.mods.Add(new CardModificationInfo(sigil));
+            return info;
+        }
+
         public static PlayableCard Play(string cardName, CardSlot slot)
         {
-            Run(BoardManager.Instance.CreateCardInSlot(CardLoader.GetCardByName(cardName), slot));
+            return Play(CardLoader.GetCardByName(cardName), slot);
+        }
+
+        public static PlayableCard Play(CardInfo info, CardSlot slot)
+        {
+            Run(BoardManager.Instance.CreateCardInSlot(info, slot));
             return slot.Card;
         }
     }
