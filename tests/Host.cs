@@ -30,16 +30,22 @@ namespace NorveFen.Tests
             HostLoop.Run(routine);
         }
 
-        public static BoardManager NewBattle()
+        // Everything but the plug-in loader goes, as when the game loads a new scene.
+        public static void ClearScene()
         {
             Load();
-            foreach (string name in new[] { "Battle", "Board" })
+            foreach (Transform root in Object.FindObjectsOfType<Transform>())
             {
-                while (GameObject.Find(name) != null)
+                if (root.parent == null && root.name != "BepInEx_Manager")
                 {
-                    Object.Destroy(GameObject.Find(name));
+                    Object.Destroy(root.gameObject);
                 }
             }
+        }
+
+        public static BoardManager NewBattle()
+        {
+            ClearScene();
             GameObject battle = new GameObject("Battle");
             battle.AddComponent<ResourcesManager>();
             battle.AddComponent<ViewManager>();
