@@ -79,16 +79,6 @@ namespace BepInEx.Logging
         {
             Log("Info", data);
         }
-
-        public void LogWarning(object data)
-        {
-            Log("Warning", data);
-        }
-
-        public void LogError(object data)
-        {
-            Log("Error", data);
-        }
     }
 }
 

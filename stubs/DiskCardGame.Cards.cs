@@ -196,7 +196,6 @@ namespace DiskCardGame
         public string DisplayedNameEnglish => displayedName;
         public int Attack => baseAttack;
         public int Health => baseHealth;
-        public int BloodCost => cost;
         public int BonesCost => bonesCost;
         public int EnergyCost => energyCost;
         public List<GemType> GemsCost => gemsCost;
@@ -206,11 +205,6 @@ namespace DiskCardGame
         public bool HasAbility(Ability ability)
         {
             return Abilities.Contains(ability);
-        }
-
-        public bool HasTrait(Trait trait)
-        {
-            return traits.Contains(trait);
         }
 
         public CardInfo Copy()
@@ -275,11 +269,8 @@ namespace DiskCardGame
     public static class SaveManager
     {
         public static SaveFile SaveFile = new SaveFile();
-        public static int timesSaved;
-
         public static void SaveToFile(bool saveActiveScene = true)
         {
-            timesSaved++;
         }
     }
 
@@ -385,10 +376,6 @@ namespace DiskCardGame
         {
         }
 
-        public void StrongNegationEffect()
-        {
-        }
-
         public void PlayFaceDownAnimation(bool faceDown, bool immediate = false)
         {
         }
@@ -411,12 +398,9 @@ namespace DiskCardGame
 
     public class GravestoneRenderStatsLayer : RenderStatsLayer
     {
-        public CardRenderInfo renderedInfo;
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override void RenderCard(CardRenderInfo info)
         {
-            renderedInfo = info;
         }
 
         public void Update()

@@ -116,12 +116,9 @@ namespace GrimoraMod
 
     public class GrimoraGameFlowManager : MonoBehaviour
     {
-        public bool sceneInitialized;
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SceneSpecificInitialization()
         {
-            sceneInitialized = true;
         }
     }
 }

@@ -157,10 +157,6 @@ namespace UnityEngine
         private bool active = true;
         internal bool isAsset;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -181,11 +177,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return (Transform)components[0]; }
-        }
-
-        public bool activeSelf
-        {
-            get { return active; }
         }
 
         public bool activeInHierarchy
@@ -223,11 +214,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             return SelfAndDescendants().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return SelfAndDescendants().SelectMany(g => g.components).OfType<T>().ToArray();
         }
 
         public static GameObject Find(string name)
@@ -455,11 +441,6 @@ namespace UnityEngine
             set { localRotation = value; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
         public Transform GetChild(int index)
         {
             return children[index];
@@ -643,11 +624,10 @@ namespace UnityEngine
         public Texture2D texture;
         public Rect rect;
         public Vector2 pivot;
-        public float pixelsPerUnit;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture.name };
+            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
         }
     }
 
