@@ -312,38 +312,29 @@ namespace DiskCardGame
             BoardChoosingSlot
         }
 
-        public ControlMode controlMode;
         public ViewLockState LockState;
 
         public void SwitchToControlMode(ControlMode mode, bool immediate = false)
         {
-            controlMode = mode;
         }
     }
 
     public class ViewManager : Singleton<ViewManager>
     {
         public ViewController Controller = new ViewController();
-        public View CurrentView;
-
         public void SwitchToView(View view, bool immediate = false, bool lockAfter = false)
         {
-            CurrentView = view;
         }
     }
 
     public class InteractionCursor : Singleton<InteractionCursor>
     {
-        public CursorType forcedCursorType;
-
         public void ForceCursorType(CursorType type)
         {
-            forcedCursorType = type;
         }
 
         public void ClearForcedCursorType()
         {
-            forcedCursorType = CursorType.Default;
         }
     }
 

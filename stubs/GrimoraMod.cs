@@ -57,19 +57,15 @@ namespace GrimoraMod
         public static bool IsNotGrimoraModRun => !IsGrimoraModRun;
     }
 
-    public class GrimoraModBossBattleSequencer : SpecialBattleSequencer
+    public class GrimoraModKayceeBossSequencer : SpecialBattleSequencer
     {
     }
 
-    public class GrimoraModKayceeBossSequencer : GrimoraModBossBattleSequencer
+    public class GrimoraModSawyerBossSequencer : SpecialBattleSequencer
     {
     }
 
-    public class GrimoraModSawyerBossSequencer : GrimoraModBossBattleSequencer
-    {
-    }
-
-    public class GrimoraModRoyalBossSequencer : GrimoraModBossBattleSequencer
+    public class GrimoraModRoyalBossSequencer : SpecialBattleSequencer
     {
     }
 

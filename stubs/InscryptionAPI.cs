@@ -38,11 +38,6 @@ namespace InscryptionAPI.Card
 
         public static void Add(string modPrefix, CardInfo newCard)
         {
-            if (!newCard.name.StartsWith(modPrefix + "_"))
-            {
-                newCard.name = modPrefix + "_" + newCard.name;
-            }
-            CardLoader.allData.RemoveAll(c => c.name == newCard.name);
             CardLoader.allData.Add(newCard);
         }
     }

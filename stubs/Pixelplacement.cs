@@ -9,7 +9,6 @@ namespace Pixelplacement
     public class TweenBase
     {
         public int targetInstanceID;
-        public object endValue;
     }
 
     public static class Tween
@@ -27,9 +26,9 @@ namespace Pixelplacement
 
         public static AnimationCurve EaseInOut { get; } = new AnimationCurve();
 
-        private static TweenBase Record(UnityEngine.Object target, object endValue)
+        private static TweenBase Record(UnityEngine.Object target)
         {
-            TweenBase tween = new TweenBase { targetInstanceID = target.GetInstanceID(), endValue = endValue };
+            TweenBase tween = new TweenBase { targetInstanceID = target.GetInstanceID() };
             activeTweens.Add(tween);
             return tween;
         }
@@ -37,19 +36,19 @@ namespace Pixelplacement
         public static TweenBase Position(Transform target, Vector3 endValue, float duration, float delay, AnimationCurve easeCurve = null, LoopType loop = LoopType.None, Action startCallback = null, Action completeCallback = null, bool obeyTimescale = true)
         {
             target.position = endValue;
-            return Record(target, endValue);
+            return Record(target);
         }
 
         public static TweenBase LocalScale(Transform target, Vector3 endValue, float duration, float delay, AnimationCurve easeCurve = null, LoopType loop = LoopType.None, Action startCallback = null, Action completeCallback = null, bool obeyTimescale = true)
         {
             target.localScale = endValue;
-            return Record(target, endValue);
+            return Record(target);
         }
 
         public static TweenBase ShaderColor(Material target, string propertyName, Color endValue, float duration, float delay, AnimationCurve easeCurve = null, LoopType loop = LoopType.None, Action startCallback = null, Action completeCallback = null, bool obeyTimescale = true)
         {
             target.SetColor(propertyName, endValue);
-            return Record(target, endValue);
+            return Record(target);
         }
 
         public static void Stop(int targetInstanceID)

@@ -28,11 +28,6 @@ namespace UnityEngine
             return instanceId;
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         private static bool IsNull(Object o)
         {
             return ReferenceEquals(o, null) || o.destroyed;
@@ -74,11 +69,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                throw new ArgumentException("Instantiate: only GameObjects and components can be copied here");
-            }
+            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             GameObject copy = source.Copy(parent);
             copy.name = source.name + "(Clone)";
             if (original is Component component)
@@ -496,11 +487,6 @@ namespace UnityEngine
         {
             return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0}, {1}, {2})", x, y, z);
-        }
     }
 
     public struct Quaternion
@@ -609,10 +595,6 @@ namespace UnityEngine
         // Reads the width and height of a PNG; no pixels are kept.
         public bool LoadImage(byte[] data)
         {
-            if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G')
-            {
-                return false;
-            }
             width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
             height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
             return true;
@@ -622,12 +604,10 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public Rect rect;
-        public Vector2 pivot;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture.name };
+            return new Sprite { texture = texture, name = texture.name };
         }
     }
 
