@@ -45,7 +45,7 @@ namespace NorveFen
 
 		private void Awake()
 		{
-            using (Stream moxmanifest = Assembly.GetExecutingAssembly().GetManifestResourceStream("NorveFen.Ressources.moxbundle"))
+            Stream moxmanifest = Assembly.GetExecutingAssembly().GetManifestResourceStream("NorveFen.Ressources.moxbundle");
             {
                 MoxBundle = AssetBundle.LoadFromStream(moxmanifest);
                 addedLoops = new List<AudioClip>()
@@ -317,7 +317,7 @@ namespace NorveFen
             converting.opponentUsable = true;
             Hooker.ability = converting.ability;
         }
-        public void AddMoxConstructSigil()
+        public void AddMoxConstructAbility()
         {
             AbilityInfo converting = AbilityManager.New(PluginGuid, "Constructor", "Upon activation, [creature] willl choose a Card with any Gain Mox Sigil to strengthen itself. If said card has the Blue Gem [creature] will get a sigil. Orange and green raise its attack and heallth respectively.", typeof(MoxConstructor), Tools.LoadTexture("MoxConstructSigil"));
             converting.powerLevel = 4;
@@ -1064,7 +1064,7 @@ namespace NorveFen
                     GameObject moxstone1 = UnityEngine.Object.Instantiate<GameObject>(MoxBundle.LoadAsset<GameObject>("DirtyGemEmerald"));
                     moxstone1.transform.localScale = new Vector3(0.09f, 0.09f, 0.09f);
                     moxstone1.transform.position = new Vector3(37.8863f, 2.3039f, -12.9416f);
-                    moxstone1.transform.rotation = new Quaternion(7.7037f, 180.329f, 0f, 0f);
+                    moxstone1.transform.rotation = Quaternion.Euler(7.7037f, 180.329f, 0f);
                     GameObject moxstone2 = UnityEngine.Object.Instantiate<GameObject>(MoxBundle.LoadAsset<GameObject>("DirtyGemRuby"));
                     moxstone2.transform.localScale = new Vector3(0.09f, 0.09f, 0.09f);
                     moxstone2.transform.position = new Vector3(-47.0881f, 2.2675f, -39.9891f);
@@ -1340,7 +1340,7 @@ namespace NorveFen
                                 var yoAu = UnityEngine.Random.Range(0, 2);
                                 if (yoAu == 0)
                                 {
-                                    wave[i] = moxoutcome[UnityEngine.Random.Range(0, moxoutcome.Count - 1)];
+                                    wave[i] = moxoutcome[UnityEngine.Random.Range(0, moxoutcome.Count)];
                                 }
                             }
                         }

@@ -683,17 +683,17 @@ namespace UnityEngine
     // Blank asset bundle: the real one holds the Mox models and sounds, art that can't be made here.
     public class AssetBundle : Object
     {
-        public byte[] data;
+        // As in Unity, the bundle reads its assets from the stream it was loaded from, which must stay open.
+        public Stream stream;
 
         public static AssetBundle LoadFromStream(Stream stream)
         {
-            MemoryStream memory = new MemoryStream();
-            stream.CopyTo(memory);
-            return new AssetBundle { data = memory.ToArray(), name = "bundle" };
+            return new AssetBundle { stream = stream, name = "bundle" };
         }
 
         public T LoadAsset<T>(string name) where T : Object
         {
+            stream.Seek(0, SeekOrigin.Begin);
             return Resources.Blank<T>(name);
         }
     }

@@ -98,6 +98,10 @@ namespace NorveFen.Tests
             PlayableCard emerald = Construct("Skeleton", Ability.MoxEmerald);
             Assert.Equal((0, 2), (emerald.Attack, emerald.Health));
             NewBattle();
+            PlayableCard fantasy = Construct("Skeleton", Ability.MoxFantasy);
+            Assert.Null(Player(1).Card);
+            Assert.Single(fantasy.TemporaryMods.SelectMany(m => m.abilities));
+            NewBattle();
             PlayableCard plain = Construct("Grimmificcus_SkeletonBlue", Ability.None);
             Assert.NotNull(Player(1).Card);
             Assert.Empty(plain.TemporaryMods);
@@ -113,6 +117,9 @@ namespace NorveFen.Tests
             Assert.Equal(3, skelacle.Attack);
             Play("Skeleton", Player(3));
             Assert.Equal(2, skelacle.Attack);
+            CardDrawPiles.Instance.Deck.Cards.Add(CardLoader.GetCardByName("Grimmificcus_EmptySkelacle"));
+            Run(CardDrawPiles.Instance.DrawCardFromDeck());
+            Assert.Equal(2, Assert.Single(PlayerHand.Instance.CardsInHand).Attack);
         }
     }
 }

@@ -59,7 +59,7 @@ namespace NorveFen.Tests
             CardPile mainPile = GameObject.Find("DeckInteractable").GetComponentInChildren<CardPile>();
 
             sequencer.OnEnterDeckView();
-            Assert.Equal((15, 2), (sidePile.cards.Count, mainPile.cards.Count));
+            Assert.Equal((10, 2), (sidePile.cards.Count, mainPile.cards.Count));
             sidePile.OnCursorSelectEnd();
             Assert.Equal((0, 0), (sidePile.cards.Count, mainPile.cards.Count));
             Assert.Equal(Skeletons("Blue", "Blue", "Blue", "Orange", "Orange", "Orange", "Green", "Green", "Green", "Green"), sequencer.cardArray.displayedCards.Select(c => c.Info.name));

@@ -22,7 +22,7 @@ public class SkelMoxDeckReviewSequencer :DeckReviewSequencer
     public override void OnEnterDeckView(bool lockViewOnEnter = false)
     {
         
-       base.StartCoroutine(editSideDeck.GetComponentInChildren<CardPile>().SpawnCards(15, 1f));
+       base.StartCoroutine(editSideDeck.GetComponentInChildren<CardPile>().SpawnCards(10, 1f));
        base.StartCoroutine(editRegularDeck.GetComponentInChildren<CardPile>().SpawnCards(SaveManager.SaveFile.grimoraData.deck.Cards.Count, 1f));
     }
 

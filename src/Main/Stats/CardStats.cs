@@ -12,7 +12,7 @@ public class EmptySpaceBehaviour : VariableStatBehaviour
 
     public override int[] GetStatValues()
     {
-        List<CardSlot> list = (base.PlayableCard.Slot.IsPlayerSlot
+        List<CardSlot> list = (!base.PlayableCard.OpponentCard
             ? BoardManager.Instance.PlayerSlotsCopy
             : BoardManager.Instance.OpponentSlotsCopy);
         int num = 0;

@@ -52,7 +52,7 @@ namespace NorveFen
             }
             if (recentlySelected != null)
             {
-                if (recentlySelected.Card != null && recentlySelected.Card.Info.Abilities.Contains(Ability.MoxSapphire))
+                if (recentlySelected.Card != null && (recentlySelected.Card.Info.Abilities.Contains(Ability.MoxSapphire) || recentlySelected.Card.Info.Abilities.Contains(Ability.MoxFantasy)))
                 {
                     System.Random RNG = new System.Random();
                     int randomNum = RNG.Next(AbiltyList.Count);
