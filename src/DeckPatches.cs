@@ -51,9 +51,7 @@ public class SkelMoxDeckReviewSequencer :DeckReviewSequencer
         {
             List<GemType> valueAsObject = ModdedSaveManager.RunState.GetValueAsObject<List<GemType>>(Plugin.PluginGuid, "GrimoraSideDeck");
             int index = cardArray.displayedCards.IndexOf(card);
-            GemType gemType = valueAsObject[index];
-            GemType gemType2 = gemType;
-            switch (gemType2)
+            switch (valueAsObject[index])
             {
                 case GemType.Green:
                     card.Anim.PlayFaceDownAnimation(true, false);

@@ -156,7 +156,6 @@ namespace NorveFen
                     regularDeck.transform.position = new Vector3(2, 5, 1);
 
                     GameObject cardpile2 = Instantiate<GameObject>(Resources.Load<GameObject>("prefabs\\cards\\CardPile_Grimora"));
-                    CardPile destination2 = cardpile2.GetComponentInChildren<CardPile>();
                     cardpile2.transform.parent = regularDeck.transform;
                     cardpile2.transform.localPosition = Vector3.zero;
 
@@ -1276,8 +1275,7 @@ namespace NorveFen
                 CardLoader.GetCardByName("Grimmificcus_MorphMage"),
                 CardLoader.GetCardByName("Grimmificcus_MorphMage")
                 };
-                List<CardInfo> moxoutcome = new List<CardInfo>();
-                moxoutcome = CardLoader.GetUnlockedCards(GrimoraPlugin.GrimoraChoiceNode, CardTemple.Undead).Where((CardInfo x) => x.name.Contains(modPrefix)).ToList();
+                List<CardInfo> moxoutcome = CardLoader.GetUnlockedCards(GrimoraPlugin.GrimoraChoiceNode, CardTemple.Undead).Where((CardInfo x) => x.name.Contains(modPrefix)).ToList();
                 if (__result.Blueprint.name.Contains("Kaycee"))
                 {
                     foreach (List<CardInfo> wave in __result.TurnPlan)
@@ -1286,8 +1284,7 @@ namespace NorveFen
                         {
                             if (wave[i] != null)
                             {
-                                var yoAuw = UnityEngine.Random.Range(0, 2);
-                                if (yoAuw == 0)
+                                if (UnityEngine.Random.Range(0, 2) == 0)
                                 {
                                     wave[i] = greentk[UnityEngine.Random.Range(0, greentk.Count - 1)];
                                 }
@@ -1303,8 +1300,7 @@ namespace NorveFen
                         {
                             if (wave[i] != null)
                             {
-                                var yoAua = UnityEngine.Random.Range(0, 2);
-                                if (yoAua == 0)
+                                if (UnityEngine.Random.Range(0, 2) == 0)
                                 {
                                     wave[i] = bluecc[UnityEngine.Random.Range(0, bluecc.Count - 1)];
                                 }
@@ -1320,8 +1316,7 @@ namespace NorveFen
                         {
                             if (wave[i] != null)
                             {
-                                var yoAuc = UnityEngine.Random.Range(0, 2);
-                                if (yoAuc == 0)
+                                if (UnityEngine.Random.Range(0, 2) == 0)
                                 {
                                     wave[i] = orangecc[UnityEngine.Random.Range(0, orangecc.Count - 1)];
                                 }
@@ -1337,8 +1332,7 @@ namespace NorveFen
                         {
                             if (wave[i] != null)
                             {
-                                var yoAu = UnityEngine.Random.Range(0, 2);
-                                if (yoAu == 0)
+                                if (UnityEngine.Random.Range(0, 2) == 0)
                                 {
                                     wave[i] = moxoutcome[UnityEngine.Random.Range(0, moxoutcome.Count)];
                                 }

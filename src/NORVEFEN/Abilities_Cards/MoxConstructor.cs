@@ -30,18 +30,17 @@ namespace NorveFen
 
         public override IEnumerator Activate()
         {
-            if (target == null == true)
+            if (target == null)
                 target = ResourceBank.Get<GameObject>("Prefabs/Cards/SpecificCardModels/CannonTargetIcon");
             ViewManager.Instance.Controller.SwitchToControlMode(BoardManager.Instance.ChoosingSlotViewMode, false);
             ViewManager.Instance.Controller.LockState = ViewLockState.Locked;
             InteractionCursor.Instance.ForceCursorType(CursorType.Target);
-            BoardManager instance = BoardManager.Instance;
             List<CardSlot> playerSlots = BoardManager.Instance.PlayerSlotsCopy;
             var playerSlotsWithCards = BoardManager.Instance.PlayerSlotsCopy.FindAll(x => x.Card != null && (x.Card.Info.Abilities.Contains(Ability.MoxEmerald) && !x.Card.Info.name.Contains(base.Card.Info.name) ||
                      x.Card.Info.Abilities.Contains(Ability.MoxSapphire) && !x.Card.Info.name.Contains(base.Card.Info.name) ||
                      x.Card.Info.Abilities.Contains(Ability.MoxRuby) && !x.Card.Info.name.Contains(base.Card.Info.name)||
                      x.Card.Info.Abilities.Contains(Ability.MoxFantasy) && !x.Card.Info.name.Contains(base.Card.Info.name)));
-            yield return instance.ChooseTarget(playerSlots, playerSlotsWithCards, new Action<CardSlot>(CardSelected), InvalidTargetSelected, CursotEnteredSlot, () => false, CursorType.Target);
+            yield return BoardManager.Instance.ChooseTarget(playerSlots, playerSlotsWithCards, CardSelected, InvalidTargetSelected, CursotEnteredSlot, () => false, CursorType.Target);
 
             if (instTarget != null && Tools.GetActAsInt() == 1)
             {

@@ -41,9 +41,9 @@ namespace NorveFen
             Ability ability = mods[RNG.Next(mods.Count)];
             var newmod = new CardModificationInfo(ability);
             var fromTotem = Card.TemporaryMods.Find((CardModificationInfo x) => x.HasAbility(Ability)) ;
-            if (fromTotem == null == true)
+            if (fromTotem == null)
                 fromTotem = Card.Info.Mods.Find((CardModificationInfo x) => x.HasAbility(Ability));
-            if (fromTotem == null == false)
+            if (fromTotem != null)
             {
                 newmod.fromTotem = fromTotem.fromTotem;
                 newmod.fromCardMerge = fromTotem.fromCardMerge;

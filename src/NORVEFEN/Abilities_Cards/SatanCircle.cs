@@ -69,7 +69,7 @@ namespace NorveFen
             List<CardSlot> list = base.Card.OpponentCard ? Singleton<BoardManager>.Instance.OpponentSlotsCopy : Singleton<BoardManager>.Instance.PlayerSlotsCopy;
             foreach (CardSlot slot in list)
             {
-                if (slot.Card == null == true && ConduitCircuitManager.Instance.GetConduitsForSlot(slot).Contains(Card))
+                if (slot.Card == null && ConduitCircuitManager.Instance.GetConduitsForSlot(slot).Contains(Card))
                 {
                     ViewManager.Instance.SwitchToView(View.Board, false, false);
                     yield return new WaitForSeconds(0.05f);
