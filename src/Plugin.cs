@@ -87,7 +87,7 @@ namespace NorveFen
         }
         internal void _AddAbilities()
         {
-            List<string> cardNames = new List<string>();
+            List<string> abilityNames = new List<string>();
             List<MethodInfo> methods = typeof(Plugin).GetMethods().ToList().FindAll(delegate (MethodInfo method)
             {
                 return method.Name.Contains("Add") && (method.Name.Contains("Ability") || method.Name.Contains("StatIcon"));
@@ -95,10 +95,10 @@ namespace NorveFen
             foreach (MethodInfo method in methods)
             {
                 method.Invoke(this, new object[] { });
-                cardNames.Add(method.Name.Replace("Add", "").Replace("Ability", ""));
+                abilityNames.Add(method.Name.Replace("Add", "").Replace("Ability", ""));
             }
-            base.Logger.LogMessage(string.Format("Pelvenix's Expansion added {0} abilities", cardNames.Count));
-            base.Logger.LogMessage(string.Join(" ; ", cardNames) ?? "");
+            base.Logger.LogMessage(string.Format("Pelvenix's Expansion added {0} abilities", abilityNames.Count));
+            base.Logger.LogMessage(string.Join(" ; ", abilityNames) ?? "");
         }
         private void FixedUpdate()
         {
@@ -1013,7 +1013,7 @@ namespace NorveFen
             public static class MoxColoredEmissionsPatch
             {
                 [HarmonyPostfix]
-                public static void PrefixRessourceManager(GravestoneRenderStatsLayer __instance, ref CardRenderInfo info)
+                public static void ColorEmissionByGem(GravestoneRenderStatsLayer __instance, ref CardRenderInfo info)
                 {
                     if (info.baseInfo.Abilities.Contains(Ability.GainGemOrange))
                     {
@@ -1123,7 +1123,7 @@ namespace NorveFen
                         LonelyParent.transform.rotation = Quaternion.Euler(0, 190f, 1.1182f);
                         Tween.Position(MagParent.transform, new Vector3(3.3819f, -1.2882f, 5.3819f), 1f, 0f, null, Tween.LoopType.None, null, null, true);
                         yield return new WaitForSeconds(1f);
-                        GameObject LondlyWizardGood = UnityEngine.Object.Instantiate<GameObject>(LonelyWizard, LonelyParent.transform);
+                        GameObject LonelyWizardGood = UnityEngine.Object.Instantiate<GameObject>(LonelyWizard, LonelyParent.transform);
                         GameObject background = UnityEngine.Object.Instantiate<GameObject>(MoxBundle.LoadAsset<GameObject>("StarSurrounding"));
                         GameObject background2 = UnityEngine.Object.Instantiate<GameObject>(MoxBundle.LoadAsset<GameObject>("MoxBlue"), background.transform);
                         Tween.Position(LonelyParent.transform, new Vector3(2.9382f, 6.2418f, 4.5745f), 1f, 0f, null, Tween.LoopType.None, null, null, true);

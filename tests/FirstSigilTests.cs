@@ -84,7 +84,7 @@ namespace NorveFen.Tests
             NewBattle();
             PlayableCard construct = Construct("Skeleton", Ability.MoxSapphire);
             Assert.Null(Player(1).Card);
-            Assert.Contains(Assert.Single(construct.TemporaryMods.SelectMany(m => m.abilities)), MoxConstructor.AbiltyList);
+            Assert.Contains(Assert.Single(construct.TemporaryMods.SelectMany(m => m.abilities)), MoxConstructor.AbilityList);
             Assert.Equal((0, 1), (construct.Attack, construct.Health));
         }
 

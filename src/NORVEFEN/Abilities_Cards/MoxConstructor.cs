@@ -40,7 +40,7 @@ namespace NorveFen
                      x.Card.Info.Abilities.Contains(Ability.MoxSapphire) && !x.Card.Info.name.Contains(base.Card.Info.name) ||
                      x.Card.Info.Abilities.Contains(Ability.MoxRuby) && !x.Card.Info.name.Contains(base.Card.Info.name)||
                      x.Card.Info.Abilities.Contains(Ability.MoxFantasy) && !x.Card.Info.name.Contains(base.Card.Info.name)));
-            yield return BoardManager.Instance.ChooseTarget(playerSlots, playerSlotsWithCards, CardSelected, InvalidTargetSelected, CursotEnteredSlot, () => false, CursorType.Target);
+            yield return BoardManager.Instance.ChooseTarget(playerSlots, playerSlotsWithCards, CardSelected, InvalidTargetSelected, CursorEnteredSlot, () => false, CursorType.Target);
 
             if (instTarget != null && Tools.GetActAsInt() == 1)
             {
@@ -54,9 +54,9 @@ namespace NorveFen
                 if (recentlySelected.Card != null && (recentlySelected.Card.Info.Abilities.Contains(Ability.MoxSapphire) || recentlySelected.Card.Info.Abilities.Contains(Ability.MoxFantasy)))
                 {
                     System.Random RNG = new System.Random();
-                    int randomNum = RNG.Next(AbiltyList.Count);
+                    int randomNum = RNG.Next(AbilityList.Count);
                     var info = new CardModificationInfo();
-                    info.abilities.Add(AbiltyList[randomNum]);
+                    info.abilities.Add(AbilityList[randomNum]);
                     base.Card.Anim.PlayTransformAnimation();
                     base.Card.AddTemporaryMod(info);
 
@@ -98,7 +98,7 @@ namespace NorveFen
 
         }
 
-        private void CursotEnteredSlot(CardSlot slot)
+        private void CursorEnteredSlot(CardSlot slot)
         {
             if (instTarget != null)
             {
@@ -114,7 +114,7 @@ namespace NorveFen
             instTarget = gameObject;
         }
 
-        public static List<Ability> AbiltyList = new List<Ability>()
+        public static List<Ability> AbilityList = new List<Ability>()
         {
             Ability.MoxFantasy,
             Ability.SplitStrike,
