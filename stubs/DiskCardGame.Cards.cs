@@ -1,5 +1,5 @@
 // Stand-in for Inscryption's own game code (DiskCardGame), part 1: cards, the card pool, saves, assets,
-// scene services and card looks. Plain: only what NorveFen calls, and no game rule that no job calls.
+// scene services and card looks. Plain: only what NorveFen calls, and no game rule beyond what those calls need.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using static NorveFen.Tests.Host;
 
 namespace NorveFen.Tests
 {
-    // The ten sigils that the first commit named, each through a card that carries it, on the stand-in board.
+    // Meteor Strike, Healer, the strafes, Necromancer, EvilHag, the draws, Druid and Hooker, each through a card that carries it, on the stand-in board.
     public class SigilTests
     {
         private static readonly Ability[] MoxSigils = { Ability.MoxEmerald, Ability.MoxRuby, Ability.MoxSapphire };

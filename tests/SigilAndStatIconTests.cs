@@ -5,8 +5,8 @@ using static NorveFen.Tests.Host;
 
 namespace NorveFen.Tests
 {
-    // The first commit's own sigils and the Empty Spaced stat icon, through cards of the pool on the stand-in board.
-    public class FirstSigilTests
+    // Random Mox, Gem Protector, the Demon Circles, Rage, the Constructor and the Empty Spaced stat icon, through cards of the pool on the stand-in board.
+    public class SigilAndStatIconTests
     {
         [Fact]
         public void RandomMoxGivesOneMoxSigilWhenDrawn()
