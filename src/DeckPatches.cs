@@ -49,32 +49,32 @@ public class SkelMoxDeckReviewSequencer :DeckReviewSequencer
         }
         ArrayDeck(list, delegate(SelectableCard card)
         {
-            List<GemType> valueAsObject = ModdedSaveManager.RunState.GetValueAsObject<List<GemType>>(Plugin.PluginGuid, "GrimoraSideDeck");
+            List<GemType> sideDeck = ModdedSaveManager.RunState.GetValueAsObject<List<GemType>>(Plugin.PluginGuid, "GrimoraSideDeck");
             int index = cardArray.displayedCards.IndexOf(card);
-            switch (valueAsObject[index])
+            switch (sideDeck[index])
             {
                 case GemType.Green:
                     card.Anim.PlayFaceDownAnimation(true, false);
                     card.Anim.PlayFaceDownAnimation(false, false);
                     card.SetInfo(CardLoader.GetCardByName("Grimmificcus_SkeletonOrange"));
-                    valueAsObject[index] = GemType.Orange;
+                    sideDeck[index] = GemType.Orange;
                     break;
                 case GemType.Orange:
                     card.Anim.PlayFaceDownAnimation(true, false);
                     card.Anim.PlayFaceDownAnimation(false, false);
                     card.SetInfo(CardLoader.GetCardByName("Grimmificcus_SkeletonBlue"));
-                    valueAsObject[index] = GemType.Blue;
+                    sideDeck[index] = GemType.Blue;
                     break;
                 case GemType.Blue:
                     card.Anim.PlayFaceDownAnimation(true, false);
                     card.Anim.PlayFaceDownAnimation(false, false);
                     card.SetInfo(CardLoader.GetCardByName("Grimmificcus_SkeletonGreen"));
-                    valueAsObject[index] = GemType.Green;
+                    sideDeck[index] = GemType.Green;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
             }
-            ModdedSaveManager.RunState.SetValueAsObject(Plugin.PluginGuid, "GrimoraSideDeck", valueAsObject);
+            ModdedSaveManager.RunState.SetValueAsObject(Plugin.PluginGuid, "GrimoraSideDeck", sideDeck);
 
         }, false);
     }

@@ -12,17 +12,17 @@ public class EmptySpaceBehaviour : VariableStatBehaviour
 
     public override int[] GetStatValues()
     {
-        List<CardSlot> list = (!base.PlayableCard.OpponentCard
+        List<CardSlot> slots = (!base.PlayableCard.OpponentCard
             ? BoardManager.Instance.PlayerSlotsCopy
             : BoardManager.Instance.OpponentSlotsCopy);
-        int num = 0;
-        foreach (CardSlot cardSlot in list)
+        int emptySlots = 0;
+        foreach (CardSlot cardSlot in slots)
         {
             if (cardSlot.Card == null)
             {
-                num++;
+                emptySlots++;
             }
         }
-        return new int[] { num, 0 };
+        return new int[] { emptySlots, 0 };
     }
 }

@@ -108,10 +108,10 @@ namespace NorveFen
                     UnityEngine.Object.Destroy(inst);
                 }, true);
             }
-            GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(target, slot.transform);
-            gameObject.transform.localPosition = new Vector3(0f, 0.25f, 0f);
-            gameObject.transform.localRotation = UnityEngine.Quaternion.identity;
-            instTarget = gameObject;
+            GameObject targetIcon = UnityEngine.Object.Instantiate<GameObject>(target, slot.transform);
+            targetIcon.transform.localPosition = new Vector3(0f, 0.25f, 0f);
+            targetIcon.transform.localRotation = UnityEngine.Quaternion.identity;
+            instTarget = targetIcon;
         }
 
         public static List<Ability> AbilityList = new List<Ability>()
